@@ -153,8 +153,8 @@ public class AdManager : Singleton<AdManager>
 	//アイコン広告をnovelios上に表示するメソッド
 	private void showIcon(bool _isEnable,bool _isBottom = false)
 	{
-		// The state is read again in each branch, so the random rectangle roll can differ between
-		// checks; the icon and banner states are fixed.
+		// The icon and banner states are fixed; the rectangle state is a random roll, so
+		// showRectangle and showCenterRectangle read it once per call.
 		if(getIconState() == 0)
 		{
 			iMobileManager.Instance.setVisibleIcon(iMobileManager.iMobileAdSection.ICON_MIDDLE,_isEnable,_isBottom);
@@ -219,12 +219,13 @@ public class AdManager : Singleton<AdManager>
 	//長方形広告をnovelios上に表示するメソッド
 	public void showRectangle(bool _isEnable)
 	{
-		if(getRectangleState() == 0)
+		int rectangleState = getRectangleState();
+		if(rectangleState == 0)
 		{
 			iMobileManager.Instance.setVisibleRectangle(iMobileManager.iMobileAdSection.RECTANGLE,_isEnable,false);
 			adfurikunManager.Instance.setVisibleCenterRectangle(false);
 			adfurikunManager.Instance.setVisibleRectangle(false);
-		}else if(getRectangleState() == 1)
+		}else if(rectangleState == 1)
 		{
 			iMobileManager.Instance.setVisibleRectangle(iMobileManager.iMobileAdSection.RECTANGLE,false,false);
 			adfurikunManager.Instance.setVisibleCenterRectangle(false);
@@ -237,11 +238,12 @@ public class AdManager : Singleton<AdManager>
 	}
 	public void showCenterRectangle(bool _isEnable)
 	{
-		if(getRectangleState() == 0)
+		int rectangleState = getRectangleState();
+		if(rectangleState == 0)
 		{
 			iMobileManager.Instance.setVisibleRectangle(iMobileManager.iMobileAdSection.RECTANGLE,_isEnable,true);
 			adfurikunManager.Instance.setVisibleCenterRectangle(false);
-		}else if(getRectangleState() == 1)
+		}else if(rectangleState == 1)
 		{
 			iMobileManager.Instance.setVisibleRectangle(iMobileManager.iMobileAdSection.RECTANGLE,false,true);
 			adfurikunManager.Instance.setVisibleCenterRectangle(_isEnable);
@@ -289,8 +291,8 @@ public class AdManager : Singleton<AdManager>
 	//タイトルヘルプで表示する広告
 	public void AdTitleHelpView(bool _setIsVisible)
 	{
-		// Only records the screen; no ads are changed and the parameter is unused.
 		nowAdScreen = AdScreen.TitleHelp;
+		showBannerBottom(_setIsVisible);
 	}
 
 	//セレクトスクリーンで表示する広告

@@ -102,9 +102,10 @@ public class DataManager : Singleton<DataManager> {
 		else
 		{
 			Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.NO_STYLE, "applicationDidBecomeActive or onResume : DataManager" );
-			// This updates OS_LANGUAGE without reloading messages, so after a language change
-			// while paused ReadMessage will see no mismatch and keep the old language's file.
+			// A language change while paused takes effect here: the language is set again and the
+			// messages of that language are reloaded.
 			setLangauge();
+			LoadMessageData();
 		}
 	}
 
@@ -117,8 +118,7 @@ public class DataManager : Singleton<DataManager> {
 
 		//システムさんの言語を判断
 		OS_LANGUAGE_TYPES tempLangauge;
-		// The language is checked again on every read because OnApplicationPause only updates
-		// OS_LANGUAGE and does not reload the message file.
+		// The language is checked again on every read, in case it changed without a resume.
 		if (Application.systemLanguage == SystemLanguage.Japanese) {
 			tempLangauge = OS_LANGUAGE_TYPES.JP;	//日本語
 		}else{

@@ -23,6 +23,7 @@ using MiniJSON;
         //---------------------------------------
         public string urlX;
         public string urlZ;
+        public string urlGameInfo = "http://203.0.113.10/games/get_game.php?game_name=sample_puzzle";
         private bool isAdBootWait = true;
         private bool isInitWait = true;
 
@@ -91,7 +92,7 @@ using MiniJSON;
         private void AwakeRequest()
         {
             Singleton<DataManager>.Instance.DataLoad();
-            GET("http://203.0.113.10/games/get_game.php?game_name=sample_puzzle");
+            GET(urlGameInfo);
             if (isIos())
             {
                 SetIOSDeviceType();
@@ -339,7 +340,7 @@ using MiniJSON;
         }
         private void adStateRequestFinalize(){
             StopCoroutine("adStateRequest");
-            GET("http://203.0.113.10/games/get_game.php?game_name=sample_puzzle");
+            GET(urlGameInfo);
         }
         
     }

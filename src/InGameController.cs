@@ -95,7 +95,7 @@ public class InGameController : MonoBehaviour
 
 	public void Init()
 	{
-		if (Singleton<DataManager>.Instance.OS_LANGUAGE != DataManager.OS_LANGUAGES.JP) {
+		if (Singleton<DataManager>.Instance.OS_LANGUAGE != DataManager.OS_LANGUAGE_TYPES.JP) {
 			Image mainFrame = GameObject.Find("StageView").GetComponent<Image>();
 			Sprite sprt = Resources.Load("images/main_frame_score_en", typeof(Sprite)) as Sprite;
 			if(sprt)

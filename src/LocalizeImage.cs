@@ -17,7 +17,7 @@ public class LocalizeImage : MonoBehaviour
     public void ChangeImage()
     {
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.NO_STYLE, "ChangeImage");
-        if( Singleton<DataManager>.Instance.OS_LANGUAGE == DataManager.LANGUAGE.JP )
+        if( Singleton<DataManager>.Instance.OS_LANGUAGE == DataManager.OS_LANGUAGE_TYPES.JP )
         {
             for (int i = 0; i < LocalizableImages.Length; i++)
             {

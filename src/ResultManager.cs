@@ -77,7 +77,7 @@ public class ResultManager : Singleton<ResultManager> {
     // which is the value sent.
     Singleton<SelectManager>.Instance.StageUnlock(Singleton<DataManager>.Instance.RESULT_TYPE);
 
-    if(Singleton<DataManager>.Instance.RESULT_TYPE == DataManager.RESULT_TYPES.RESULT_TYPE_COMPLETE){
+    if(Singleton<DataManager>.Instance.RESULT_TYPE == DataManager.RESULT_TYPES.RESULT_TYPE_GAMECLEAR){
       // The score sent is the highest unlocked stage, not a point total.
       Singleton<RankingManager>.Instance.SendRanking(Singleton<DataManager>.Instance.USER_MAX_STAGE);
     }

@@ -83,7 +83,7 @@ public class SelectManager : Singleton<SelectManager> {
   }
 
   public void StageUnlock(DataManager.RESULT_TYPES _result){
-    if(_result == DataManager.RESULT_TYPES.RESULT_TYPE_COMPLETE){
+    if(_result == DataManager.RESULT_TYPES.RESULT_TYPE_GAMECLEAR){
       int _selectStage = Singleton<DataManager>.Instance.USER_SELECTED_STAGE;
 	    // Unlocks only when a next stage exists and it is not below the current maximum, e.g. with
 	    // USER_MAX_STAGE 5, clearing stage 4 sets 5 again while clearing stage 3 changes nothing;

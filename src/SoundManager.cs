@@ -56,7 +56,6 @@ public class SoundManager : Singleton<SoundManager>
 		// whatever was recorded.
 		if(_sID != SoundManager.SOUND_ID.SOUND_NONE){
 			SOUND_BGM[(int)_sID - 1].Stop();
-			nowPlayBGMID = SoundManager.SOUND_ID.SOUND_NONE;
 		}
 
 		if(nowPlayBGMID != SoundManager.SOUND_ID.SOUND_NONE)

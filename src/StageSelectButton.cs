@@ -67,7 +67,7 @@ public class StageSelectButton : MonoBehaviour {
     } else {
       // Unlocked buttons use the Japanese sprite only for JP; every other language gets the
       // English one.
-      if(Singleton<DataManager>.Instance.OS_LANGUAGE == DataManager.OS_LANGUAGES.JP){
+      if(Singleton<DataManager>.Instance.OS_LANGUAGE == DataManager.OS_LANGUAGE_TYPES.JP){
         return unLockedSprite;
       } else {
         return unLockedSpriteEn;

@@ -132,6 +132,7 @@ public class WebViewManager : Singleton<WebViewManager>
 	/// <param name="_style">表示位置に関する値</param>
 	public void WebViewInit(WebViewStyle _style)
 	{
+		WebViewCreate(_style);
 	}
 	/// <summary>
 	/// WebView作成
