@@ -32,8 +32,7 @@ public class BootTests : GameTest
 	public void WithoutAnAnswerTheDebugAdsStayAndTheButtonsHide()
 	{
 		Boot(SystemLanguage.Japanese, "no_such_game");
-		Do("wait 1");
-		Assert.Contains("WWW Error", DebugLog);
+		Until(() => DebugLog.Contains("WWW Error: 404"));
 		Assert.Equal(0, Data.AD_STATE_FINISH);
 		Assert.Equal(1, Data.AD_IS_DEBUG);
 		Assert.False(Active("TITLT_WALL_OPEN"));
@@ -91,6 +90,6 @@ public class BootTests : GameTest
 		Do("pause", "resume", "wait 29");
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(DebugLog, "WWW Ok!"));
 		Do("wait 2");
-		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(DebugLog, "WWW Ok!").Count);
+		Until(() => System.Text.RegularExpressions.Regex.Matches(DebugLog, "WWW Ok!").Count == 2);
 	}
 }
