@@ -81,7 +81,12 @@ public class GameHost : IDisposable
 			CloseFullScreenAd(w.Length > 1 ? int.Parse(w[1]) : 1);
 			break;
 		case "push":
-			GameObject.Find("FelloPush").GetComponent<FelloPush>().Deliver(w[1], string.Join(" ", w, 2, w.Length - 3), w[w.Length - 1]);
+		case "notice":
+			FelloPush fello = GameObject.Find("FelloPush").GetComponent<FelloPush>();
+			if (w[0] == "push")
+				fello.Deliver(w[1], string.Join(" ", w, 2, w.Length - 3), w[w.Length - 1]);
+			else
+				fello.Arrive(w[1], string.Join(" ", w, 2, w.Length - 3), w[w.Length - 1]);
 			break;
 		case "show":
 			Console.Write(Show());

@@ -1,4 +1,4 @@
-// Stand-in for the F.O.X/Fello push SDK (FelloPush, Message, CallbackParams): the notices store
+// Stand-in for the FelloPush notices SDK (FelloPush, Message, CallbackParams): the notices store
 // is local: it holds the messages that arrived and their read flags, and tells the game on the
 // same GameObject by SendMessage.
 using System.Collections.Generic;
@@ -33,14 +33,20 @@ public class FelloPush : MonoBehaviour
         foreach (Message m in messages.Where(m => ids.Contains(m.message_id))) m.read = 1;
     }
 
-    // Host side: a notice arrives (unread, delivered now) and the app is opened from it.
-    public void Deliver(string id, string title, string url)
+    // Host side: a notice arrives (unread, delivered now).
+    public void Arrive(string id, string title, string url)
     {
         messages.Add(new Message
         {
             message_id = id, title = title, url = url, read = 0,
             delivered_at = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
         });
+    }
+
+    // Host side: a notice arrives and the app is opened from it.
+    public void Deliver(string id, string title, string url)
+    {
+        Arrive(id, title, url);
         gameObject.SendMessage("onLaunchFromMessage", "{\"id\":" + System.Text.Json.JsonSerializer.Serialize(id) + "}");
     }
 }
