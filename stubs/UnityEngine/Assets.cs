@@ -17,14 +17,11 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Sprite(string name) { this.name = name; }
-        public static Sprite Create(string name) => new Sprite(name);
     }
 
     public static class Resources
     {
         static readonly string[] imageExtensions = { ".png", ".jpg", ".jpeg" };
-
-        public static Object Load(string path) => Load(path, typeof(Object));
 
         public static Object Load(string path, Type type)
         {

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player and its frame loop (the engine is not on this machine): the host's
-// handle on the world (scene builders, frames, input, screen, language, pause, printed lines), as
-// fixed in notes/host-api.md. A frame runs pending Starts, Updates, coroutines, due Invokes, then
+// handle on the world (scene builders, frames, input, screen, language, pause, printed lines),
+// used by example/ and tests/. A frame runs pending Starts, Updates, coroutines, due Invokes, then
 // due destroys, and advances Time.time by Time.deltaTime.
 using System;
 using System.Collections;
