@@ -41,10 +41,12 @@ public class SoundManager : Singleton<SoundManager>
 		}
 
 
-		// Volume is restored on every call while the saved sound flag is 1; passing false leaves
-		// the saved setting untouched.
+		// Volume follows the saved sound flag on every call (restored at 1, lowered at 0); passing
+		// false leaves the saved setting untouched.
 		if(DataManager.Instance.IS_SOUND_ON == 1){
 			VOLUME_ON(false);
+		}else{
+			VOLUME_OFF(false);
 		}
 
 	}
@@ -128,8 +130,11 @@ public class SoundManager : Singleton<SoundManager>
 		{
 			SOUND_SE[i - (int)SOUND_ID.SE_0001].volume = 0.0f;
 		}
-		if(_isSetPrefs)
+		if(_isSetPrefs){
 			DataManager.Instance.IS_SOUND_ON = 0; //BGM再生用フラグ
+			PlayerPrefs.SetInt("IS_SOUND_ON", 0);
+			PlayerPrefs.Save();
+		}
 	}
 
 	/// <summary>
@@ -149,8 +154,11 @@ public class SoundManager : Singleton<SoundManager>
 		}
 
 
-		if(_isSetPrefs)
+		if(_isSetPrefs){
 			DataManager.Instance.IS_SOUND_ON = 1; //BGM再生用フラグ
+			PlayerPrefs.SetInt("IS_SOUND_ON", 1);
+			PlayerPrefs.Save();
+		}
 
 	}
 

@@ -44,17 +44,27 @@ public class BootTests : GameTest
 		Boot();
 		Data.setUSER_MAX_STAGE(5);
 		Data.setUSER_REVIEW_COUNT(2);
-		Do("quit");
+		Do("tap SOUND_BUTTON", "quit");
 		File.WriteAllText(Prefs, File.ReadAllText(Prefs).Replace("MAX_STAGE=40", "MAX_STAGE=99"));
 		Boot();
 		Assert.Equal(2, Data.PLAY_COUNT);
 		Assert.Equal(5, Data.USER_MAX_STAGE);
 		Assert.Equal(2, Data.USER_REVIEW_COUNT);
-		Assert.Equal(1, Data.IS_SOUND_ON);
+		Assert.Equal(0, Data.IS_SOUND_ON);
+		Assert.Equal("sound_off", SpriteOf("SOUND_BUTTON"));
+		Assert.All(Volumes, v => Assert.Equal(0f, v));
 		Assert.Equal(40, Data.MAX_STAGE);
 		Assert.Equal("2", SavedPref("PLAY_COUNT"));
 		Assert.Equal("5 STAGES", GameObject.Find("TitleStageCount").GetComponent<Text>().text);
 		Assert.True(Printed("起動回数2"));
+		StartStage(1);
+		Assert.True(GameObject.Find("BGM_0002").GetComponent<AudioSource>().isPlaying);
+		Assert.All(Volumes, v => Assert.Equal(0f, v));
+		Boot();
+		Do("tap SOUND_BUTTON");
+		Boot();
+		Assert.Equal("sound_on", SpriteOf("SOUND_BUTTON"));
+		Assert.All(Volumes, v => Assert.Equal(1f, v));
 	}
 
 	[Fact]

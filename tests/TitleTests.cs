@@ -9,7 +9,6 @@ public class TitleTests : GameTest
 {
 	string Ads { get { return Host.Show().Split('\n').First(l => l.StartsWith("ads: ")); } }
 
-	static float[] Volumes { get { return Get<SoundManager>().GetComponentsInChildren<AudioSource>().Select(s => s.volume).ToArray(); } }
 
 	static float Alpha(string name) { return GameObject.Find(name).GetComponent<Image>().color.a; }
 
