@@ -45,8 +45,7 @@ public class GameHost : IDisposable
 		case "quit":
 			return false;
 		case "tap":
-			GameObject go = GameObject.Find(w[1]);
-			Button button = go ? go.GetComponent<Button>() : null;
+			Button button = FindButton(w[1], w.Length > 2 ? int.Parse(w[2]) : 1);
 			if (button && button.interactable)
 				button.onClick.Invoke();
 			else
@@ -97,6 +96,17 @@ public class GameHost : IDisposable
 		}
 		EngineHost.RunFrame();
 		return !EngineHost.QuitRequested;
+	}
+
+	// The n-th active object of that name with a Button, in the order `show` prints them.
+	static Button FindButton(string name, int n)
+	{
+		foreach (GameObject root in EngineHost.RootObjects())
+			if (root.activeSelf)
+				foreach (Button b in root.GetComponentsInChildren<Button>())
+					if (b.name == name && --n == 0)
+						return b;
+		return null;
 	}
 
 	static void CloseFullScreenAd(int cause)

@@ -203,10 +203,14 @@ public class GameplayTests : GameTest
 		Do("wait 1.5", "tap SP_RESULT_RETRY", "wait 1");
 		Assert.True(Printed("analytics: event ゲーム開始 / ステージ1 / リトライ"));
 		Assert.Equal(0, LightLines);
-		Do("tap GiveUp", "wait 1.5", "tap SP_RESULT_NEXT", "wait 1");
+		Trace();
+		Do("wait 1.5", "tap SP_RESULT_NEXT", "wait 1");
 		Assert.True(Printed("analytics: event ゲーム開始 / ステージ2 / 次へ"));
 		Assert.Equal(Ints(DataManager.StageDB.GetConfig("2").Root), Route);
-		Do("tap GiveUp", "wait 1.5", "tap SP_RESULT_STAGE_SELECT", "wait 1");
+		Do("tap GiveUp", "wait 1.5");
+		Assert.True(Active("SP_RESULT_RETRY"));
+		Assert.False(Active("SP_RESULT_NEXT"));
+		Do("tap SP_RESULT_STAGE_SELECT", "wait 1");
 		Assert.True(Active("SelectRoot"));
 		Do("tap SP_SelectButton2", "wait 1", "tap GiveUp", "wait 1.5");
 		EngineHost.Printed.Clear();
@@ -221,7 +225,10 @@ public class GameplayTests : GameTest
 		BootServed(SystemLanguage.English);
 		StartStage(1);
 		Trace();
-		Do("wait 1.5", "tap SP_RESULT_WALL");
+		Do("wait 1.5");
+		Assert.True(Printed("adfurikun interstitial ad shown"));
+		Assert.True(Active("AdBackPanel"));
+		Do("adclose", "tap SP_RESULT_WALL");
 		Assert.True(Printed("adfurikun wall ad shown"));
 		Assert.True(Active("AdBackPanel"));
 		Do("adclose");
@@ -231,7 +238,7 @@ public class GameplayTests : GameTest
 		Do("tap SP_RESULT_LINE", "tap SP_RESULT_TWITTER", "tap SP_RESULT_SHAREDIALOG");
 		Assert.False(Active("ShareDialog"));
 		Assert.True(Printed("open url: http://line.naver.jp/R/msg/text/?I+am+playing+One+Stroke+Puzzle.+Come+and+play+too!"));
-		Assert.True(Printed("open url: http://twitter.com/intent/tweet?text=I+cleared+2+stages+in+One+Stroke+Puzzle!"));
+		Assert.True(Printed("open url: http://twitter.com/intent/tweet?text=I+reached+stage+2+in+One+Stroke+Puzzle!"));
 	}
 
 	[Fact]

@@ -19,6 +19,7 @@ public class ServiceTests : GameTest
 		BootServed(SystemLanguage.English);
 		Do("tap StartButton", "wait 0.5");
 		Assert.DoesNotContain("i-mobile ICON", Ads);
+		Assert.Contains("i-mobile BANNER", Ads);
 		Assert.Contains("adfurikun custom 5 BANNER_SQUARE_SIZE", Ads);
 		Assert.Contains("adfurikun custom 8 BANNER_SQUARE_SIZE", Ads);
 	}
@@ -98,12 +99,10 @@ public class ServiceTests : GameTest
 		sound.StopBGM(SoundManager.SOUND_ID.BGM_0001);
 		Assert.False(bgm1.isPlaying);
 		Assert.False(bgm2.isPlaying);
-		AudioSource se = GameObject.Find("SE_0003").GetComponent<AudioSource>();
 		sound.PlaySE_PitchShifter(SoundManager.SOUND_ID.SE_0003, 1.2f);
-		Assert.Equal(1.2f, se.pitch);
+		Assert.Equal("se: SE_0003 pitch 1.2", EngineHost.Printed.Last());
 		sound.PlaySE(SoundManager.SOUND_ID.SE_0003);
-		Assert.Equal(1f, se.pitch);
-		Assert.Equal("SE_0003", se.lastOneShot.name);
+		Assert.Equal("se: SE_0003 pitch 1", EngineHost.Printed.Last());
 	}
 
 	[Fact]

@@ -70,11 +70,10 @@ public class TitleTests : GameTest
 		Do("wait 1.5");
 		Assert.True(DialogManager.Instance.IsOpen);
 		Assert.Equal("レビューのお願い", DialogManager.Instance.Title);
-		AudioSource se = GameObject.Find("SE_0001").GetComponent<AudioSource>();
-		se.lastOneShot = null;
+		int se = PrintedCount("se: SE_0001 pitch 1");
 		Do("dialog yes");
 		Assert.True(Printed("open url: https://store.example/android/one-stroke"));
-		Assert.Equal("SE_0001", se.lastOneShot.name);
+		Assert.Equal(se + 1, PrintedCount("se: SE_0001 pitch 1"));
 		Assert.Equal("1", SavedPref("IS_REVIEW_NOTHUNKS"));
 		Data.setUSER_REVIEW_COUNT(2);
 		ClearAgain();
@@ -184,16 +183,18 @@ public class TitleTests : GameTest
 	public void NoticesListOpenAndMarkReadAndAPushOpensItsPage()
 	{
 		Boot();
-		Do("notice n1 Update https://news.example/1", "notice n2 Big event https://news.example/2", "tap OpenView");
+		Do("notice n1 Update https://news.example/1", "notice n2 Big event https://news.example/2");
+		Assert.Equal("お知らせ一覧を開く (未読 2 件)", GameObject.Find("MessageLauncher/Container/Button/Text").GetComponent<Text>().text);
+		Do("tap OpenView");
 		Transform list = GameObject.Find("MessageListContent").transform;
 		Assert.Equal("Big event", list.GetChild(1).Find("Button/Title").GetComponent<Text>().text);
 		long delivered = GameObject.Find("FelloPush").GetComponent<FelloPush>().GetMessage("n2").delivered_at;
 		Assert.Equal(DateTimeOffset.FromUnixTimeSeconds(delivered).LocalDateTime.ToString("yyyy/M/d H:mm:ss"), list.GetChild(1).Find("Button/Date").GetComponent<Text>().text);
-		Do("tap Button");
+		Do("tap Button 2");
 		WebViewObject web = GameObject.Find("DetailWebView").GetComponent<WebViewObject>();
-		Assert.True(web.Visible && web.Url == "https://news.example/1");
+		Assert.True(web.Visible && web.Url == "https://news.example/2");
 		Do("tap CloseView");
-		Assert.Equal(new[] { false, true }, Enumerable.Range(0, 2).Select(i => list.GetChild(i).Find("Button/Read").gameObject.activeSelf));
+		Assert.Equal(new[] { true, false }, Enumerable.Range(0, 2).Select(i => list.GetChild(i).Find("Button/Read").gameObject.activeSelf));
 		Do("tap CloseView");
 		Assert.Equal("お知らせ一覧を開く (未読 1 件)", GameObject.Find("MessageLauncher/Container/Button/Text").GetComponent<Text>().text);
 		Do("push n3 Sale today https://news.example/3");
@@ -206,6 +207,7 @@ public class TitleTests : GameTest
 		Boot();
 		Do("tap LogReset", "tap ChangeNOS", "tap ChangeGB", "tap ChangeIG", "tap ChangeAD");
 		Assert.Equal(new[] { 1f, 0f, 0f, 0f }, new[] { "ChangeNOS", "ChangeGB", "ChangeIG", "ChangeAD" }.Select(Alpha));
+		Assert.Contains("ChangeGB [debug_toggle alpha 0]", Host.Show());
 		Do("pause", "resume", "tap FullWebViewClose");
 		Assert.StartsWith(">!!Reset!!\n 1>applicationWillResignActive or onPause : DataManager", DebugLog);
 		Assert.DoesNotContain("GameBase", DebugLog);

@@ -41,6 +41,7 @@ public class FelloPush : MonoBehaviour
             message_id = id, title = title, url = url, read = 0,
             delivered_at = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
         });
+        UpdateMessages();
     }
 
     // Host side: a notice arrives and the app is opened from it.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioClip and AudioSource (the engine is not on this machine): there is no speaker, only what would play.
+// Stand-in for Unity's AudioClip and AudioSource (the engine is not on this machine): there is no speaker: a sound effect prints as it plays.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -12,16 +12,11 @@ namespace UnityEngine
         public float pitch = 1f;
         public float volume = 1f;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot;      // the last clip given to PlayOneShot
-        public float lastOneShotPitch;     // the pitch it was played at
 
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
 
-        public void PlayOneShot(AudioClip clip)
-        {
-            lastOneShot = clip;
-            lastOneShotPitch = pitch;
-        }
+        public void PlayOneShot(AudioClip clip) =>
+            EngineHost.Print("se: " + clip.name + " pitch " + pitch.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture));
     }
 }

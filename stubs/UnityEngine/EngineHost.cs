@@ -27,6 +27,9 @@ namespace UnityEngine
 
         internal static double Now => frame * (double)Time.deltaTime;
         public static bool QuitRequested { get; internal set; }
+        // Frames in step with the clock, as on a device: a frame ends no earlier than its game time.
+        public static bool RealTime { get; set; }
+        static readonly System.Diagnostics.Stopwatch clock = new System.Diagnostics.Stopwatch();
         public static SystemLanguage SystemLanguage { get; set; } = MachineLanguage();
         public static List<string> Printed { get; } = new List<string>();
 
@@ -49,6 +52,7 @@ namespace UnityEngine
             mouseDown = mouseHeld = mouseUp = false;
             keys.Clear();
             frame = 0;
+            clock.Restart();
             inFrame = false;
             QuitRequested = false;
             SetScreen(1080, 1920, 480f);
@@ -97,6 +101,8 @@ namespace UnityEngine
             frame++;
             mouseDown = mouseHeld = mouseUp = false;
             keys.Clear();
+            int ahead = (int)(Now * 1000 - clock.ElapsedMilliseconds);
+            if (RealTime && ahead > 0) System.Threading.Thread.Sleep(ahead);
         }
 
         public static void RunSeconds(float s)
