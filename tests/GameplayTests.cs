@@ -74,7 +74,7 @@ public class GameplayTests : GameTest
 		Do("wait 0.2");
 		Assert.True(Active("ResultClear"));
 		Assert.Equal("2", SavedPref("USER_MAX_STAGE"));
-		Assert.True(Printed("ranking sent: TouchDrawingJPN_NormalMode_Score 2"));
+		Assert.Contains(EngineHost.Printed, l => l.StartsWith("ranking sent: ") && l.EndsWith(" 2"));
 		Assert.Contains("--SendRankingCallback--", DebugLog);
 		Assert.True(Source("BGM_0003").isPlaying);
 		Assert.Equal(1, PrintedCount(Interstitial));

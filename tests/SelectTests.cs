@@ -11,7 +11,7 @@ public class SelectTests : GameTest
 	[Fact]
 	public void StartButtonOpensTheSelectScreen()
 	{
-		Boot();
+		BootServed();
 		Do("tap StartButton", "wait 0.5");
 		Assert.True(Active("SelectRoot"));
 		Assert.False(Active("TitleRoot"));

@@ -204,7 +204,7 @@ public class TitleTests : GameTest
 	[Fact]
 	public void DebugConsoleTogglesFilterLinesAndPanel()
 	{
-		Boot();
+		BootServed();
 		Do("tap LogReset", "tap ChangeNOS", "tap ChangeGB", "tap ChangeIG", "tap ChangeAD");
 		Assert.Equal(new[] { 1f, 0f, 0f, 0f }, new[] { "ChangeNOS", "ChangeGB", "ChangeIG", "ChangeAD" }.Select(Alpha));
 		Assert.Contains("ChangeGB [debug_toggle alpha 0]", Host.Show());
