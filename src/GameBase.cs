@@ -73,8 +73,10 @@ using MiniJSON;
 		}
 		
 		
-		void Start()
+		// The Game scene asked for in Awake loads in the next frame: wait for it before the init.
+		IEnumerator Start()
 		{
+			yield return null;
 			GameBaseInit();//初期化
 		}
 		

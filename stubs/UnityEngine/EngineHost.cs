@@ -1,7 +1,8 @@
 // Stand-in for the Unity player and its frame loop (the engine is not on this machine): the host's
 // handle on the world (scene builders, frames, input, screen, language, pause, printed lines),
-// used by example/ and tests/. A frame runs pending Starts, Updates, coroutines, due Invokes, then
-// due destroys, and advances Time.time by Time.deltaTime.
+// used by example/ and tests/. A frame runs the scenes asked for since the last frame, pending Starts
+// (a Start that returns IEnumerator runs as a coroutine), Updates, coroutines, due Invokes, then due
+// destroys, and advances Time.time by Time.deltaTime.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +19,7 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour owner, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
         static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly List<string> sceneLoads = new List<string>(); // asked for, built at the next frame
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int frame;       // frames run since Reset: the current one while inFrame, else the next
         static bool inFrame;
@@ -48,6 +50,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             destroys.Clear();
+            sceneLoads.Clear();
             mousePosition = Vector3.zero;
             mouseDown = mouseHeld = mouseUp = false;
             keys.Clear();
@@ -63,20 +66,25 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
 
-        internal static void LoadScene(string name)
-        {
-            if (scenes.TryGetValue(name, out var build)) build();
-            else Debug.Log("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-        }
+        // As in Unity, a scene loads in the next frame, not at once.
+        internal static void LoadScene(string name) => sceneLoads.Add(name);
 
         public static void RunFrame()
         {
             inFrame = true;
+            var loads = sceneLoads.ToArray();
+            sceneLoads.Clear();
+            foreach (var name in loads)
+            {
+                if (scenes.TryGetValue(name, out var build)) build();
+                else Debug.Log("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+            }
             foreach (var b in Behaviours())
                 if (!b.started && b.awoken && IsLive(b))
                 {
                     b.started = true;
-                    Send(b, "Start");
+                    var start = FindMethod(b.GetType(), "Start");
+                    if (start != null && Call(b, start, false, null) is IEnumerator routine) StartCoroutine(b, "Start", routine);
                 }
             foreach (var b in Behaviours())
                 if (b.started && IsLive(b)) Send(b, "Update");
