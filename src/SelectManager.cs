@@ -141,6 +141,10 @@ public class SelectManager : Singleton<SelectManager> {
       count++;
       if (count > maxStage) {
         isMake = false;
+        // A last page that is only partly filled is a page too.
+        if (x > 0 || y > 0) {
+          PagerPageLimit++;
+        }
       } else {
 				buttonsObjs[count] = Instantiate(btobj) as GameObject;
 

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -40,6 +41,27 @@ public class SelectTests : GameTest
 		Assert.Equal(-124f, X("SP_SelectButton1"));
 		Assert.True(Clickable("SP_SelectButton1"));
 		Assert.False(Active("SELECT_PAGER_BACK"));
+	}
+
+	[Fact]
+	public void APartlyFilledLastPageCanBePagedTo()
+	{
+		// A DataBase with 30 stages, found before the shipped one.
+		string dir = Path.Combine(Application.dataPath, "0");
+		Directory.CreateDirectory(Path.Combine(dir, "Resources", "text"));
+		try {
+			string shipped = File.ReadAllText(Path.Combine(Application.dataPath, "GameBase", "Resources", "text", "DataBase.txt"));
+			File.WriteAllText(Path.Combine(dir, "Resources", "text", "DataBase.txt"), shipped.Replace("\nMAX_STAGE,40", "\nMAX_STAGE,30"));
+			Boot();
+			Do("tap StartButton", "wait 0.5");
+			Assert.Equal(30, Data.MAX_STAGE);
+			Assert.True(Active("SELECT_PAGER_NEXT"));
+			Do("tap SELECT_PAGER_NEXT", "wait 0.3");
+			Assert.Equal(-124f, X("SP_SelectButton21"));
+			Assert.False(Active("SELECT_PAGER_NEXT"));
+		} finally {
+			Directory.Delete(dir, true);
+		}
 	}
 
 	[Fact]
