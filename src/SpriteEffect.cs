@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Optional scale change and fade-out on a sprite, then destroys the whole GameObject after
-/// DeleteTime.
+/// DeleteTime; with DeleteTime 0 it is not destroyed by time.
 /// </summary>
 public class SpriteEffect : MonoBehaviour {
 
@@ -47,9 +47,6 @@ public class SpriteEffect : MonoBehaviour {
         {
             StopCoroutine("AutoDelete");
             StartCoroutine("AutoDelete");
-        }else
-        {
-            delete();
         }
 	}
 
@@ -98,9 +95,9 @@ public class SpriteEffect : MonoBehaviour {
                     if (thisScale >= es)
                     {
                         thisScale = es;
-                        // The final size goes to the sprite's transform, while the intermediate
-                        // steps go to this object's transform.
-                        spr.transform.localScale = new Vector3(es, es, 1f);              
+                        // The final size goes to this object's transform, as the intermediate
+                        // steps do.
+                        this.transform.localScale = new Vector3(es, es, 1f);              
                         isScaleChangeTimer = false;
                     }
                     else
@@ -115,7 +112,7 @@ public class SpriteEffect : MonoBehaviour {
                     if (thisScale <= es)
                     {
                         thisScale = es;
-                        spr.transform.localScale = new Vector3(es, es, 1f);
+                        this.transform.localScale = new Vector3(es, es, 1f);
                         isScaleChangeTimer = false;
                     }
                     else

@@ -257,4 +257,21 @@ public class GameplayTests : GameTest
 		Do("up", "wait 1");
 		Assert.Equal(0, effects.childCount);
 	}
+
+	[Fact]
+	public void SpriteEffectWithoutDeleteTimeStaysAndEndsAtItsEndScale()
+	{
+		Boot();
+		GameObject effect = new GameObject("Effect");
+		GameObject sprite = new GameObject("Sprite");
+		sprite.transform.SetParent(effect.transform);
+		sprite.AddComponent<SpriteRenderer>();
+		SpriteEffect se = effect.AddComponent<SpriteEffect>();
+		foreach (var f in new (string, object)[] { ("isScaleChange", true), ("StartScale", 0.5f), ("EndScale", 1f), ("spObj", sprite) })
+			Scenes.Set(se, f.Item1, f.Item2);
+		Do("wait 1");
+		Assert.False(effect == null);
+		Assert.Equal(1f, effect.transform.localScale.x);
+		Assert.Equal(1f, sprite.transform.localScale.x);
+	}
 }
