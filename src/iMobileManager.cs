@@ -221,6 +221,8 @@ public class iMobileManager : Singleton<iMobileManager> {
 		iMobileResiser(iMobileAdTypes.WALL);
 		
 		iMobileResiser(iMobileAdTypes.INTERSTITIAL);
+		
+		iMobileResiser(iMobileAdTypes.TEXT_POPUP);
    	}
 
     // アイコン

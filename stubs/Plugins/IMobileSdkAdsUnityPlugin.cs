@@ -1,6 +1,7 @@
 // Stand-in for the i-mobile ads SDK's Unity plugin (IMobileSdkAdsUnityPlugin, IMobileIconParams):
-// nothing is fetched or drawn; it keeps which inline views exist and are visible and which
-// full-screen ad is open, and prints the full-screen ad the user sees.
+// nothing is fetched or drawn; it keeps which spots are started, which inline views exist and are
+// visible and which full-screen ad is open, and prints the full-screen ad the user sees (only a
+// started spot has one to show).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -23,13 +24,14 @@ public static class IMobileSdkAdsUnityPlugin
     private class View { public string Description; public bool Visible; }
 
     private static readonly SortedDictionary<int, View> views = new SortedDictionary<int, View>();
+    private static readonly HashSet<string> started = new HashSet<string>();
     private static int lastId;
 
     public static string OpenFullScreen { get; private set; }
 
     public static void registerInline(string pid, string mid, string sid) { }
     public static void registerFullScreen(string pid, string mid, string sid) { }
-    public static void start(string sid) { }
+    public static void start(string sid) => started.Add(sid);
     public static void setAdOrientation(ImobileSdkAdsAdOrientation orientation) { }
 
     public static int show(string sid, AdType type, AdAlignPosition align, AdValignPosition valign, IMobileIconParams iconParams)
@@ -46,6 +48,7 @@ public static class IMobileSdkAdsUnityPlugin
 
     public static void show(string sid)
     {
+        if (!started.Contains(sid)) return;
         OpenFullScreen = sid;
         EngineHost.Print("i-mobile full-screen ad: " + sid);
     }
@@ -55,5 +58,5 @@ public static class IMobileSdkAdsUnityPlugin
     // Host side.
     public static IEnumerable<string> VisibleAds() => views.Values.Where(v => v.Visible).Select(v => v.Description).ToList();
     public static void CloseFullScreen() => OpenFullScreen = null;
-    public static void Reset() { views.Clear(); lastId = 0; OpenFullScreen = null; }
+    public static void Reset() { views.Clear(); started.Clear(); lastId = 0; OpenFullScreen = null; }
 }
