@@ -47,7 +47,7 @@ public class topBanner : MonoBehaviour {
     private void setReleaseState()
     {
         Debug.Log("setReleaseState");
-        // urlX must be exactly 14 characters. iOS reads its seven flags from characters 1 to 7 and
+        // urlX must be exactly 14 characters. iOS reads its seven flags from characters 0 to 6 and
         // Android from characters 7 to 13. minID becomes the lowest index flagged "1" and stays 0
         // if none is.
         if (Singleton<GameBase>.Instance.urlX.Length == 14)
@@ -56,7 +56,7 @@ public class topBanner : MonoBehaviour {
             {
                 if (Singleton<GameBase>.Instance.isIos())
                 {
-                    iOS_Release[i] = Singleton<GameBase>.Instance.urlX.Substring(1 + i, 1);
+                    iOS_Release[i] = Singleton<GameBase>.Instance.urlX.Substring(i, 1);
                     Debug.Log(i + " iOS_Release : " + iOS_Release[i]);
                     if (iOS_Release[i] == "1" && isMinIDset == false)
                     {
