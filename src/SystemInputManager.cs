@@ -89,6 +89,7 @@ public class SystemInputManager : Singleton<SystemInputManager>
 	/// </summary>
 	public void FullWebViewOpen(int _Screen = 0)
 	{
+		webviewOpen = _Screen;
 		Application.OpenURL( Singleton<GameBase>.Instance.urlZ );
 	}
 	private int webviewOpen;
