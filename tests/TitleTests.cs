@@ -154,6 +154,8 @@ public class TitleTests : GameTest
 		Assert.True(before == null && after != null);
 		Assert.True(after.Visible);
 		Assert.Equal("0,0,0,1766", after.Margins);
+		// The title's ads are set again, now routed by the server's answer.
+		Assert.Contains("ads: adfurikun banner 1", Host.Show());
 	}
 
 	[Fact]
