@@ -81,11 +81,15 @@ public class GameDialogManager : Singleton<GameDialogManager>
                 else
                 {
                 }
+                ReviewDialogClose();//ダイアログを閉じる
             });
         }
         //recount
         Singleton<DataManager>.Instance.setUSER_REVIEW_COUNT(_count);
-        ReviewDialogClose();//ダイアログを閉じる
+        if (!isOpen)
+        {
+            ReviewDialogClose();//ダイアログを閉じる
+        }
         return isOpen;
     }
 
@@ -122,6 +126,7 @@ public class GameDialogManager : Singleton<GameDialogManager>
         DialogManager.Instance.SetLabel(_OK, _NOT, _OK);
         DialogManager.Instance.ShowSubmitDialog(_TITLE, _TEXT, (bool result) =>
         {
+            CloseRankingConfirmDialog();
             if (result)
             {
                 RankingConfirmAction();
@@ -130,7 +135,6 @@ public class GameDialogManager : Singleton<GameDialogManager>
             {
             }
         });
-        CloseRankingConfirmDialog();
     }
 
     private void RankingConfirmAction()

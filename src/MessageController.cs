@@ -71,7 +71,7 @@ public class MessageController : MonoBehaviour
     /// <param name="index">Index.</param>
     public void OpenView(int index)
     {
-        if (index <= 0 || index > viewStates.Count)
+        if (index <= 0 || index >= viewStates.Count)
         {
             throw new System.ArgumentException("view index out of range", "index");
         }
@@ -84,6 +84,12 @@ public class MessageController : MonoBehaviour
         if (this.currentIndex == viewStates.Count && index == viewStates.Count)
         {
             return;
+        }
+
+        // A view at or below the open one is opened anew: close down to the one below it first.
+        while (this.currentIndex >= index)
+        {
+            this.CloseView();
         }
 
         for (int i = this.currentIndex; i < index; ++i)

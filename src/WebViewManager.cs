@@ -143,7 +143,7 @@ public class WebViewManager : Singleton<WebViewManager>
 		{
 			// Any existing view is destroyed first, so at most one WebViewObject is a child of
 			// this manager.
-			Destroy(webViewObject);
+			Destroy(webViewObject.gameObject);
 		}
 		webViewObject = new GameObject("WebViewObject").AddComponent<WebViewObject>();
 		webViewObject.transform.parent = this.transform;
