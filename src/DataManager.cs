@@ -57,7 +57,7 @@ public class DataManager : Singleton<DataManager> {
 	public void DataLoad() {
 		// Order matters: the language must be set before LoadMessageData picks the JP or EN file,
 		// and LoadFirstdata fills the values that other loads and the analytics labels read.
-		setLangauge();
+		setLanguage();
 		LoadFirstdata();	
 		LoadMessageData();
 		LoadStageData();
@@ -65,7 +65,7 @@ public class DataManager : Singleton<DataManager> {
 	}
 
 	//システム言語確認_セット
-	private void setLangauge() {
+	private void setLanguage() {
 
 		//ゲーム開始時のOSの言語判断
 		if (Application.systemLanguage == SystemLanguage.Japanese) {
@@ -104,7 +104,7 @@ public class DataManager : Singleton<DataManager> {
 			Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.NO_STYLE, "applicationDidBecomeActive or onResume : DataManager" );
 			// A language change while paused takes effect here: the language is set again and the
 			// messages of that language are reloaded.
-			setLangauge();
+			setLanguage();
 			LoadMessageData();
 		}
 	}
@@ -117,18 +117,18 @@ public class DataManager : Singleton<DataManager> {
 	public string ReadMessage(MESSAGE_IDS _ids) {
 
 		//システムさんの言語を判断
-		OS_LANGUAGE_TYPES tempLangauge;
+		OS_LANGUAGE_TYPES tempLanguage;
 		// The language is checked again on every read, in case it changed without a resume.
 		if (Application.systemLanguage == SystemLanguage.Japanese) {
-			tempLangauge = OS_LANGUAGE_TYPES.JP;	//日本語
+			tempLanguage = OS_LANGUAGE_TYPES.JP;	//日本語
 		}else{
-			tempLangauge = OS_LANGUAGE_TYPES.EN;	//英語
+			tempLanguage = OS_LANGUAGE_TYPES.EN;	//英語
 		}
 
 
 		//前のシステムさんの言語とは違うかったら取得しなおす
-		if (tempLangauge != OS_LANGUAGE) {
-			setLangauge();
+		if (tempLanguage != OS_LANGUAGE) {
+			setLanguage();
 			LoadMessageData();
 		}
 		
@@ -164,10 +164,10 @@ public class DataManager : Singleton<DataManager> {
 	StreamWriter sw;
 	public void ansLogInit() {
 		
-		string appoath = Application.dataPath + "/GameBase/Resources/text/AnsLog.txt";
+		string appPath = Application.dataPath + "/GameBase/Resources/text/AnsLog.txt";
 		// Opens in append mode, so repeated runs add to the same file; ansLogFinish must be called
 		// or buffered lines may never reach disk.
-		sw = new StreamWriter(appoath, true);
+		sw = new StreamWriter(appPath, true);
 
 	}
 	
