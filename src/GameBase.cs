@@ -16,7 +16,7 @@ using MiniJSON;
 		private bool isGameMainPauseMenuClose;
 
 		
-		private GameObject GameSeaneObj;
+		private GameObject GameSceneObj;
 
         //---------------------------------------
         //サーバーへ接続に関する設定     
@@ -38,15 +38,15 @@ using MiniJSON;
 			return IGM;
 		}
 		
-		public GameObject getGameSeaneObj(){
-			return GameSeaneObj;
+		public GameObject getGameSceneObj(){
+			return GameSceneObj;
 		}
 		
 		public void setIsGamePause(bool _isPause){
 			isGameMainPause = _isPause;
 		}
 		
-		public bool getIsgamePause(){
+		public bool getIsGamePause(){
 			return isGameMainPause;
 		}
 		
@@ -59,7 +59,7 @@ using MiniJSON;
 			isGameMainPauseMenuClose = _isPauseClose;
 		}
 		
-		public bool getIsgamePauseClose(){
+		public bool getIsGamePauseClose(){
 			return isGameMainPauseMenuClose;
 		}
 		
@@ -83,11 +83,11 @@ using MiniJSON;
 		
 		private void GameMainAdditive()
 		{
-			GameSeaneObj = GameObject.Find("Game");//InGame シーンオブジェクトを取得
-            Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.GAMEBASE, "GameSeaneObj : " + GameSeaneObj.name );
-			GameSeaneObj.transform.parent = IngameManagerTransform;//生存スタイル調整
-			IGM = GameSeaneObj.GetComponent<InGameManager>();//InGameを取得
-			getIGM().setGameManagerObj(GameSeaneObj);//IGMにゲームオブジェクト引き渡し
+			GameSceneObj = GameObject.Find("Game");//InGame シーンオブジェクトを取得
+            Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.GAMEBASE, "GameSceneObj : " + GameSceneObj.name );
+			GameSceneObj.transform.parent = IngameManagerTransform;//生存スタイル調整
+			IGM = GameSceneObj.GetComponent<InGameManager>();//InGameを取得
+			getIGM().setGameManagerObj(GameSceneObj);//IGMにゲームオブジェクト引き渡し
             getIGM().setActive(false);//IGM コンポーネント稼動停止
 		}
 
@@ -262,14 +262,12 @@ using MiniJSON;
             }
         }
         public bool isIos(){
-            bool _boo = false;
-            return _boo;
+            return false;
         }
 
         public bool isUnityEditor()
         {
-            bool _boo = false;
-            return _boo;
+            return false;
         }
 
         public IOS_DEVICE getIOSDEVICE()
@@ -294,9 +292,9 @@ using MiniJSON;
                 androidDensity = dispMetric.Get<float>("density");
             }
         }
-        public float getAndroidDendity()
+        public float getAndroidDensity()
         {
-            Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW, "getAndroidDendity():" + androidDensity);
+            Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW, "getAndroidDensity():" + androidDensity);
             return androidDensity;
         }
 

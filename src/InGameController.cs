@@ -143,7 +143,7 @@ public class InGameController : MonoBehaviour
 	{
 		if (isGameEnd)
 			return;
-		if (Singleton<GameBase>.Instance.getIsgamePause ())
+		if (Singleton<GameBase>.Instance.getIsGamePause ())
 			return;
 		Singleton<SoundManager>.Instance.PlaySE (SoundManager.SOUND_ID.SE_0002);
 		if (Singleton<DataManager>.Instance.IS_SOUND_ON == 1)
@@ -164,7 +164,7 @@ public class InGameController : MonoBehaviour
 	{
 		bool isPause = true;
 		while(isPause){
-			if (!Singleton<GameBase>.Instance.getIsgamePause ()) {
+			if (!Singleton<GameBase>.Instance.getIsGamePause ()) {
 				isPause = false;
 			}
 			yield return null;
@@ -438,7 +438,7 @@ public class InGameController : MonoBehaviour
 
 	private void touch()
 	{
-		if(Singleton<GameBase>.Instance.getIsgamePause ())
+		if(Singleton<GameBase>.Instance.getIsGamePause ())
 			return;
 		if (isGameEnd)
 			return;

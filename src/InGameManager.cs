@@ -90,7 +90,7 @@ using System.Collections.Generic;
 		}
 
 		private bool getIsGamePause(){
-			return Singleton<GameBase>.Instance.getIsgamePause();
+			return Singleton<GameBase>.Instance.getIsGamePause();
 		}
 
 		private void setGameMainTimeScale(float _TimeScale){

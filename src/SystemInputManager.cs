@@ -178,7 +178,7 @@ public class SystemInputManager : Singleton<SystemInputManager>
 	/// </summary>
 	public void SP_INGAME_PAUSE_MENU_TITLE_BACK()
 	{
-		if(Singleton<GameBase>.Instance.getIsgamePauseClose())
+		if(Singleton<GameBase>.Instance.getIsGamePauseClose())
 		{
 			return ;
 		}
@@ -194,7 +194,7 @@ public class SystemInputManager : Singleton<SystemInputManager>
 	/// </summary>
 	public void SP_INGAME_PAUSE_MENU_CLOSE()
 	{
-		if (Singleton<GameBase>.Instance.getIsgamePauseClose())
+		if (Singleton<GameBase>.Instance.getIsGamePauseClose())
 		{
 			return;
 		}

@@ -174,7 +174,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
 	private int getRectanglePositionX(){
 		int posX = 0;
 
-        float aDens = Singleton<GameBase>.Instance.getAndroidDendity();
+        float aDens = Singleton<GameBase>.Instance.getAndroidDensity();
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"AD:" + aDens);
         int scSizeX = Screen.width;
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"scSizeX:" + scSizeX);
@@ -198,7 +198,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
     /// </summary>
     private int getRectanglePositionY(){
         int posX = 0;
-        float aDens = Singleton<GameBase>.Instance.getAndroidDendity();
+        float aDens = Singleton<GameBase>.Instance.getAndroidDensity();
 
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"AD:" + aDens);
         int scSizeY = Screen.height;
@@ -241,7 +241,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
         // 間隔
         float margin = 0;
         
-        float aDens = Singleton<GameBase>.Instance.getAndroidDendity();
+        float aDens = Singleton<GameBase>.Instance.getAndroidDensity();
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"aDens:" + aDens);
         scSizeX = Screen.width;
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"scSizeX:" + scSizeX);
@@ -278,7 +278,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
         float rectAngleSize = 0;
         int iconY = 0;
         
-        float aDens = Singleton<GameBase>.Instance.getAndroidDendity();
+        float aDens = Singleton<GameBase>.Instance.getAndroidDensity();
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"aDens:" + aDens);
         
         // 端末ごとのピクセル計算
@@ -307,7 +307,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
         float rectAngleSize = 0;
         int iconY = 0;
         
-        float aDens = Singleton<GameBase>.Instance.getAndroidDendity();
+        float aDens = Singleton<GameBase>.Instance.getAndroidDensity();
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"aDens:" + aDens);
         
         // 端末ごとのピクセル計算

@@ -14,7 +14,7 @@ public class BootTests : GameTest
 		Assert.True(GameObject.Find("BGM_0001").GetComponent<AudioSource>().isPlaying);
 		Assert.True(Printed("analytics: event アプリ起動 / 起動回数1 / 起動"));
 		Assert.True(Printed("gree reward action: install"));
-		Assert.Equal(3f, Get<GameBase>().getAndroidDendity());
+		Assert.Equal(3f, Get<GameBase>().getAndroidDensity());
 		Assert.Equal(40, DataManager.StageDB.GetAllConfigs().Count);
 		Assert.True(Get<SelectManager>().getIsBTMakeEnd());
 		Assert.Equal("00000000011001", Get<GameBase>().urlX);
