@@ -34,10 +34,10 @@ public class InGameController : MonoBehaviour
 	private RectTransform centerRectT;
 	int objIndex = 1;
 	int[] grids;
-	int[] Rooting;
+	int[] Routing;
 	GameObject[] gObj;
 	RectTransform[] gRectT;
-	GameObject[] DrakLines;
+	GameObject[] DarkLines;
 	GameObject[] LightLines;
 	int[] actionRoots;
 	int actionCount;
@@ -278,10 +278,10 @@ public class InGameController : MonoBehaviour
 				if (gRectT != null)
 					Destroy (gRectT [i]);
 			}
-		if (Rooting != null)
-			for (int i = 0; i < Rooting.Length; i++) {
-				if (DrakLines != null)
-					Destroy (DrakLines [i]);
+		if (Routing != null)
+			for (int i = 0; i < Routing.Length; i++) {
+				if (DarkLines != null)
+					Destroy (DarkLines [i]);
 				if (LightLines != null)
 					Destroy (LightLines [i]);
 				if (actionRoots != null)
@@ -289,18 +289,16 @@ public class InGameController : MonoBehaviour
 			}
 
 		grids = null;
-		Rooting = null;
+		Routing = null;
 
-		int StageIndex = Singleton<DataManager>.Instance.USER_SELECTED_STAGE;
-		string stageIndex = StageIndex.ToString ();
-		StageConfig config = DataManager.StageDB.GetConfig (stageIndex);
+		StageConfig config = DataManager.StageDB.GetConfig (Singleton<DataManager>.Instance.USER_SELECTED_STAGE.ToString ());
 
 		// Root is the ordered route the player must trace, and Grids is the set of cell ids that
 		// hold points. Both are JSON arrays of numbers.
 		IList root = (IList)Json.Deserialize(config.Root);
 		IList gridsIndex = (IList)Json.Deserialize(config.Grids);
 
-		Rooting = new int[root.Count];
+		Routing = new int[root.Count];
 		grids = new int[gridsIndex.Count];
 
 		int index = 0;
@@ -308,7 +306,7 @@ public class InGameController : MonoBehaviour
 		{
 			int iData = 0;
 			if (int.TryParse(o.ToString(), out iData)) {
-				Rooting[index] = iData;
+				Routing[index] = iData;
 			}
 			index++;
 		}
@@ -327,9 +325,9 @@ public class InGameController : MonoBehaviour
 		// actionRoots.
 		gObj = new GameObject[grids.Length+1];
 		gRectT = new RectTransform[grids.Length+1];
-		DrakLines = new GameObject[Rooting.Length];
-		LightLines = new GameObject[Rooting.Length];
-		actionRoots = new int[Rooting.Length];
+		DarkLines = new GameObject[Routing.Length];
+		LightLines = new GameObject[Routing.Length];
+		actionRoots = new int[Routing.Length];
 
 		gridIndex = 0;
 		objIndex = 1;
@@ -372,19 +370,19 @@ public class InGameController : MonoBehaviour
 			}
 
 		// A route of n points draws n - 1 guide segments, each running from one point to the next.
-		for (int i=0; i<Rooting.Length-1; i++) {
+		for (int i=0; i<Routing.Length-1; i++) {
 			// Route entries are object slots (the 1-based order of points in the scan), not cell
 			// ids, so they must stay between 1 and the point count. An entry that fails to parse
 			// stays 0 and points at the empty slot.
-			Vector3 gridPosParent = gRectT[Rooting[i]].anchoredPosition3D;
-			DrakLines [i] = Instantiate (DrakLineObj) as GameObject;
-			DrakLines[i].transform.SetParent(GridRoot[0].transform);
-			RectTransform lineRectT = DrakLines[i].GetComponentInChildren<RectTransform>();
+			Vector3 gridPosParent = gRectT[Routing[i]].anchoredPosition3D;
+			DarkLines [i] = Instantiate (DrakLineObj) as GameObject;
+			DarkLines[i].transform.SetParent(GridRoot[0].transform);
+			RectTransform lineRectT = DarkLines[i].GetComponentInChildren<RectTransform>();
 			lineRectT.anchoredPosition3D = new Vector3 (gridPosParent.x, gridPosParent.y, 0f);
 			lineRectT.localScale = new Vector3 (1f, 1f, 1f);
-			DrawDarkLine (gRectT[Rooting[i+1]], lineRectT);
+			DrawDarkLine (gRectT[Routing[i+1]], lineRectT);
 		}
-		ptEffectControllInit ();
+		ptEffectControlInit ();
 
 		sound_Pitch = 1.0f;
 
@@ -401,13 +399,13 @@ public class InGameController : MonoBehaviour
 		return ptEffectPos;
 	}
 
-	private void ptEffectControllInit()
+	private void ptEffectControlInit()
 	{
-		StopCoroutine ("ptEffectControll");
-		StartCoroutine ("ptEffectControll");
+		StopCoroutine ("ptEffectControl");
+		StartCoroutine ("ptEffectControl");
 	}
 
-	IEnumerator ptEffectControll()
+	IEnumerator ptEffectControl()
 	{
 		bool isEffect = true;
 		while (isEffect) {
@@ -420,12 +418,12 @@ public class InGameController : MonoBehaviour
 			}
 			yield return null;
 		}
-		ptEffectControllFinalize ();
+		ptEffectControlFinalize ();
 	}
 
-	private void ptEffectControllFinalize()
+	private void ptEffectControlFinalize()
 	{
-		StopCoroutine ("ptEffectControll");
+		StopCoroutine ("ptEffectControl");
 	}
 
 	private void ptEffectCreate (Vector3 _pos)
@@ -478,7 +476,7 @@ public class InGameController : MonoBehaviour
 
 							isEffectMake = false;
 						//ルートインデックスの最後以外をクリックしたときの判定。
-						}else if(actionCount < Rooting.Length - 1){
+						}else if(actionCount < Routing.Length - 1){
 							if(i == hitGridObj){
 								hitGridObj = i;
 								gObj[hitGridObj].GetComponentInChildren<Image>().sprite = ActiveGridSprite;
@@ -536,15 +534,15 @@ public class InGameController : MonoBehaviour
 				bool checkGood = false;
 				// A move is accepted only if the two points are neighbours in the preset route, in
 				// either direction.
-				for(int i = 0; i < Rooting.Length; i++){
-					if(Rooting[i] == overGrid){
+				for(int i = 0; i < Routing.Length; i++){
+					if(Routing[i] == overGrid){
 
-						if(i > 0 && Rooting[i-1] == hitGridObj){
-							Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.INGAME,"!friendA!HG:" + hitGridObj + "OG:" + overGrid + "R-1:" + Rooting[i-1]);
+						if(i > 0 && Routing[i-1] == hitGridObj){
+							Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.INGAME,"!friendA!HG:" + hitGridObj + "OG:" + overGrid + "R-1:" + Routing[i-1]);
 							checkGood = true;
 						}
-						if(i < Rooting.Length-1 && Rooting[i+1] == hitGridObj){
-							Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.INGAME,"!friendB!HG:" + hitGridObj + "OG:" + overGrid + "R+1:" + Rooting[i+1]);
+						if(i < Routing.Length-1 && Routing[i+1] == hitGridObj){
+							Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.INGAME,"!friendB!HG:" + hitGridObj + "OG:" + overGrid + "R+1:" + Routing[i+1]);
 							checkGood = true;
 						}
 					}
@@ -585,7 +583,7 @@ public class InGameController : MonoBehaviour
 						actionCount ++;
 						// A route of n points is finished after n - 1 segments. The segment that
 						// reaches that count wins instead of starting a new line.
-						if(actionCount < Rooting.Length-1){
+						if(actionCount < Routing.Length-1){
 							
 							//サウンド処理
 							sound_Pitch += sound_Pitch_Rate;

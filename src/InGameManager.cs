@@ -124,7 +124,7 @@ using System.Collections.Generic;
 
 			GameRootObj.SetActive(true);//インゲーム　活性化
 
-			IGC = (InGameController)GameRootObj.GetComponent<InGameController>();//InGameControllerを取得
+			IGC = GameRootObj.GetComponent<InGameController>();//InGameControllerを取得
 			if(IGC != null){
 				IGC.Init();
 			}
