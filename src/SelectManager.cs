@@ -74,7 +74,7 @@ public class SelectManager : Singleton<SelectManager> {
   public void ResetStartPosition(){
     PagerPage = PagerPageMin;
     setPagerIcons();
-    chageLockedImages();
+    changeLockedImages();
   }
 
   public bool getIsLocked(int _stage){
@@ -131,8 +131,8 @@ public class SelectManager : Singleton<SelectManager> {
     buttonsCanvas = Instantiate(stageSelectButtonCanvas) as GameObject;
     buttonsCanvas.transform.parent = canvasTrans.transform;
 
-		SSBCanvas SSBCX = buttonsCanvas.GetComponent<SSBCanvas>();
-    SSBCX.setRenderCamera();
+		SSBCanvas ssbCanvas = buttonsCanvas.GetComponent<SSBCanvas>();
+    ssbCanvas.setRenderCamera();
 
     GameObject btobj = buttonsCanvas.GetComponent<SSBCanvas>().getBTObj();
 
@@ -148,7 +148,7 @@ public class SelectManager : Singleton<SelectManager> {
       } else {
 				buttonsObjs[count] = Instantiate(btobj) as GameObject;
 
-				buttonsObjs[count].transform.SetParent(SSBCX.getBaseCanvasObj().transform);
+				buttonsObjs[count].transform.SetParent(ssbCanvas.getBaseCanvasObj().transform);
 
 				ssb[count] = buttonsObjs[count].GetComponent<StageSelectButton>();
 				if (ssb[count] != null) {
@@ -204,12 +204,12 @@ public class SelectManager : Singleton<SelectManager> {
 	}
 
   //一度解除された後にもう一度戻ってくるとロックが残ってしまう壱乗を回避
-  void chageLockedImages(){
+  void changeLockedImages(){
 		// Restores position, sprite, digits and clickability for each stage, since lock state may
 		// have changed while the screen was away.
 		for(int i = 1;i < Singleton<DataManager>.Instance.MAX_STAGE + 1;i++){
       ssb[i].setRectTrsPosition(CanvasDefaultPositions[i]);
-			ssb[i].GetComponentInChildren<Image>().sprite = ssb[i].getSplite(ssb[i].getIsLocked());
+			ssb[i].GetComponentInChildren<Image>().sprite = ssb[i].getSprite(ssb[i].getIsLocked());
       ssb[i].numbersIsActive();
       interactableChange(i);
 		}
@@ -228,7 +228,7 @@ public class SelectManager : Singleton<SelectManager> {
     }
   }
 
-  public bool gettIsPagerMoving(){
+  public bool getIsPagerMoving(){
     return isPagerMove;
   }
 

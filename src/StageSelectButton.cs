@@ -61,7 +61,7 @@ public class StageSelectButton : MonoBehaviour {
     return RectTrs.anchoredPosition3D;
   }
 
-  public Sprite getSplite(bool _isLock){
+  public Sprite getSprite(bool _isLock){
     if(_isLock){
       return LockedSprite;
     } else {

@@ -307,7 +307,7 @@ public class SystemInputManager : Singleton<SystemInputManager>
 	/// </summary>
 	public void SP_SELECT_BACK()
 	{
-		if (Singleton<SystemInputManager>.Instance.getIsSystemButtonIsActive() && !Singleton<SelectManager>.Instance.gettIsPagerMoving())
+		if (Singleton<SystemInputManager>.Instance.getIsSystemButtonIsActive() && !Singleton<SelectManager>.Instance.getIsPagerMoving())
 		{
 			Singleton<SelectManager>.Instance.BackToTitle();
 			Singleton<SoundManager>.Instance.PlaySE(SoundManager.SOUND_ID.SE_0002);
