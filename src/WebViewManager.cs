@@ -30,7 +30,7 @@ public class WebViewManager : Singleton<WebViewManager>
 			else
 			{
 				// The resize applies only to iOS devices other than iPad.
-				topBNObj.GetComponent<topBanner>().BunnerReSize();
+				topBNObj.GetComponent<topBanner>().BannerReSize();
 			}
 		}
 		topBN_BG.SetActive(_isActive);

@@ -38,7 +38,7 @@ public class topBanner : MonoBehaviour {
     /// With sizeDelta zero the image fills its anchor area, and with preserveAspect off the sprite
     /// stretches to fit.
     /// </summary>
-    public void BunnerReSize(){
+    public void BannerReSize(){
         img.preserveAspect = false;
         imgRect.anchoredPosition3D = new Vector3(0,0,0);
         imgRect.sizeDelta = new Vector2(0,0);
@@ -109,7 +109,7 @@ public class topBanner : MonoBehaviour {
                 nowIDS++;
                 // Wrapping past SnoopySpot goes to minID, the first enabled banner, not to index
                 // 0.
-                if ((int)nowIDS > 6)
+                if (nowIDS > BN_IDS.SnoopySpot)
                 {
                     nowIDS = (BN_IDS)minID;
                 }
@@ -120,7 +120,7 @@ public class topBanner : MonoBehaviour {
                     for(int i=0;i < 6;i++){
                         if(iOS_Release[(int)nowIDS] == "0"){
                             nowIDS++;
-                            if ((int)nowIDS > 6)
+                            if (nowIDS > BN_IDS.SnoopySpot)
                             {
                                 nowIDS = (BN_IDS)minID;
                             }
@@ -134,7 +134,7 @@ public class topBanner : MonoBehaviour {
                     for(int i=0;i < 6;i++){
                         if(Android_Release[(int)nowIDS] == "0"){
                             nowIDS++;
-                            if ((int)nowIDS > 6)
+                            if (nowIDS > BN_IDS.SnoopySpot)
                             {
                                 nowIDS = (BN_IDS)minID;
                             }
