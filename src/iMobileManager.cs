@@ -89,15 +89,15 @@ public class iMobileManager : Singleton<iMobileManager> {
 		// The arrays are sized from iMobileParams but indexed by both enums, so the Inspector
 		// array needs at least as many entries as the larger one.
 		if(!Singleton<GameBase>.Instance.isUnityEditor()){
-			isResistered = new bool[iMobileParams.Length];
+			isRegistered = new bool[iMobileParams.Length];
 			showIDs = new int[iMobileParams.Length];
 			
-			for(int i=0;i<isResistered.Length;i++){
-				isResistered[i] = false;
+			for(int i=0;i<isRegistered.Length;i++){
+				isRegistered[i] = false;
 				showIDs[i] = 0;
 			}
 			
-			iMobileResister();
+			iMobileRegister();
 			ISiMobileInit = true;
 		}
 	}
@@ -107,13 +107,13 @@ public class iMobileManager : Singleton<iMobileManager> {
    	}
    
    	// 登録有無判定
-	private bool[] isResistered;
-   	private bool getIsResistered(iMobileAdTypes _type){
-   		return isResistered[(int)_type];
+	private bool[] isRegistered;
+   	private bool getIsRegistered(iMobileAdTypes _type){
+   		return isRegistered[(int)_type];
    	}
    	
-   	private void setIsResistered(iMobileAdTypes _type,bool _isResitered = false){
-   		isResistered[(int)_type] = _isResitered;
+   	private void setIsRegistered(iMobileAdTypes _type,bool _isRegistered = false){
+   		isRegistered[(int)_type] = _isRegistered;
    	}
 
 	private int[] showIDs;
@@ -152,9 +152,9 @@ public class iMobileManager : Singleton<iMobileManager> {
    	}
    	
    	// 登録
-   	private void iMobileResiser(iMobileAdTypes _type){
+   	private void iMobileRegister(iMobileAdTypes _type){
 	    // The flag stops a type from being registered and started twice.
-	    if (!getIsResistered(_type)) {
+	    if (!getIsRegistered(_type)) {
             // OSに応じて、sidを設定
             string sid_str = getImobileSID(_type);
 	       	switch (_type) {
@@ -176,7 +176,7 @@ public class iMobileManager : Singleton<iMobileManager> {
 		            break;
 	        }
 
-            setIsResistered(_type,true);
+            setIsRegistered(_type,true);
         }
     }
     
@@ -196,9 +196,9 @@ public class iMobileManager : Singleton<iMobileManager> {
    	}
    	
    	// 登録
-   	private void iMobileResister(){
+   	private void iMobileRegister(){
    		// アイコンとバナー以外は、最初に登録しといて。
-		iMobileResiser(iMobileAdTypes.ICON);
+		iMobileRegister(iMobileAdTypes.ICON);
 
         // アイコンの表示位置指定
         if(!Singleton<GameBase>.Instance.isIos()){
@@ -212,17 +212,17 @@ public class iMobileManager : Singleton<iMobileManager> {
         }
 		
 		
-		iMobileResiser(iMobileAdTypes.BANNER);
+		iMobileRegister(iMobileAdTypes.BANNER);
 		iMobileBannerSetShowID(iMobileAdSection.BANNER_BOTTOM,IMobileSdkAdsUnityPlugin.AdValignPosition.TOP);
 		
-		iMobileResiser(iMobileAdTypes.MEDIUM_RECTANGLE);
+		iMobileRegister(iMobileAdTypes.MEDIUM_RECTANGLE);
 		iMobileRectangle(iMobileAdSection.RECTANGLE,IMobileSdkAdsUnityPlugin.AdValignPosition.TOP_AND_BOTTOM);
 		
-		iMobileResiser(iMobileAdTypes.WALL);
+		iMobileRegister(iMobileAdTypes.WALL);
 		
-		iMobileResiser(iMobileAdTypes.INTERSTITIAL);
+		iMobileRegister(iMobileAdTypes.INTERSTITIAL);
 		
-		iMobileResiser(iMobileAdTypes.TEXT_POPUP);
+		iMobileRegister(iMobileAdTypes.TEXT_POPUP);
    	}
 
     // アイコン
