@@ -34,9 +34,9 @@ public class AdManager : Singleton<AdManager>
 			return AD_STATE;
 		}
 
-		// Language 0 reads the JP setting and any other language the EN setting; "I" selects state
-		// 0 and any other value selects 1.
-		if((int)DataManager.Instance.OS_LANGUAGE == 0)
+		// JP reads the JP setting and any other language the EN setting; "I" selects state 0 and
+		// any other value selects 1.
+		if(DataManager.Instance.OS_LANGUAGE == DataManager.OS_LANGUAGE_TYPES.JP)
 		{
 			if(DataManager.Instance.AD_ICON_JP != "I"){
 				AD_STATE = 1;
@@ -59,7 +59,7 @@ public class AdManager : Singleton<AdManager>
 		if(DataManager.Instance.AD_STATE_FINISH == 0)
 			return AD_STATE;
 
-		if((int)DataManager.Instance.OS_LANGUAGE == 0)
+		if(DataManager.Instance.OS_LANGUAGE == DataManager.OS_LANGUAGE_TYPES.JP)
 		{
 			if(DataManager.Instance.AD_BANNER_JP != "I"){
 				AD_STATE = 1;
@@ -81,7 +81,7 @@ public class AdManager : Singleton<AdManager>
 		if(DataManager.Instance.AD_STATE_FINISH == 0)
 			return AD_STATE;
 
-		if((int)DataManager.Instance.OS_LANGUAGE == 0)
+		if(DataManager.Instance.OS_LANGUAGE == DataManager.OS_LANGUAGE_TYPES.JP)
 		{
 			if(DataManager.Instance.AD_INTERSTITIAL_JP != "I"){
 				AD_STATE = 1;

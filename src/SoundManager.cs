@@ -86,8 +86,8 @@ public class SoundManager : Singleton<SoundManager>
 			SOUND_BGM[i - 1].pitch = 1;
 		}
         
-		// SE_MAX - 1000 gives the SE count: 1003 - 1000 = 3 sources.
-		for(int i = 0; i < (int)SOUND_ID.SE_MAX - 1000; i++)
+		// SE_MAX - SE_0001 gives the SE count: 1003 - 1000 = 3 sources.
+		for(int i = 0; i < (int)SOUND_ID.SE_MAX - (int)SOUND_ID.SE_0001; i++)
 		{
 			SOUND_SE[i].pitch = 1;
 		}

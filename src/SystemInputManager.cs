@@ -103,11 +103,11 @@ public class SystemInputManager : Singleton<SystemInputManager>
 			return;
 		}
 		Singleton<SoundManager>.Instance.PlaySE(SoundManager.SOUND_ID.SE_0002);
-		if (webviewOpen == 1)
+		if (webviewOpen == (int)SCREENS.TITLE)
 		{
 			Singleton<AdManager>.Instance.AdTitleView();
 		}
-		else if (webviewOpen == 2)
+		else if (webviewOpen == (int)SCREENS.INGAMEPAUSE)
 		{
 			Singleton<AdManager>.Instance.AdGamePauseView();
 		}

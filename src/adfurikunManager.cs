@@ -54,8 +54,8 @@ public class adfurikunManager : Singleton<adfurikunManager> {
 	private GameObject adfurikunObj;
 	
 	/// <summary>
-	/// getAdID reads fixed indices 9, 10, 11, 12 and 14, so this array must hold at least 15
-	/// entries in AdTypes order (9 is AND_ICON_1, 14 is AND_RECTANGLE) or lookups throw.
+	/// getAdID reads the entries of AND_ICON_1 to AND_ICON_4 and AND_RECTANGLE, so this array must
+	/// hold at least 15 entries in AdTypes order or lookups throw.
 	/// </summary>
 	[SerializeField] 
 	private Ad_PARAMS[] AdParams;
@@ -335,23 +335,23 @@ public class adfurikunManager : Singleton<adfurikunManager> {
     	switch(_index){
 			case CUSTOM_BANNER_INDEX.ICON_1:
 			case CUSTOM_BANNER_INDEX.iOSLongICON_1:
-				adID_str = AdParams[9].AdID;
+				adID_str = AdParams[(int)AdTypes.AND_ICON_1].AdID;
 				break;
 			case CUSTOM_BANNER_INDEX.ICON_2:
 			case CUSTOM_BANNER_INDEX.iOSLongICON_2:
-				adID_str = AdParams[10].AdID;
+				adID_str = AdParams[(int)AdTypes.AND_ICON_2].AdID;
 				break;
 			case CUSTOM_BANNER_INDEX.ICON_3:
 			case CUSTOM_BANNER_INDEX.iOSLongICON_3:
-				adID_str = AdParams[11].AdID;
+				adID_str = AdParams[(int)AdTypes.AND_ICON_3].AdID;
 				break;
 			case CUSTOM_BANNER_INDEX.ICON_4:
 			case CUSTOM_BANNER_INDEX.iOSLongICON_4:
-				adID_str = AdParams[12].AdID;
+				adID_str = AdParams[(int)AdTypes.AND_ICON_4].AdID;
 				break;
 			case CUSTOM_BANNER_INDEX.RECTANGLE:
 			case CUSTOM_BANNER_INDEX.CENTER_RECTANGLE:
-				adID_str = AdParams[14].AdID;
+				adID_str = AdParams[(int)AdTypes.AND_RECTANGLE].AdID;
 				break;
     	}
     	
