@@ -109,8 +109,7 @@ public class AdManager : Singleton<AdManager>
 			AD_STATE = 1;
 		}else if(DataManager.Instance.AD_RECTANGLE > 0 && DataManager.Instance.AD_RECTANGLE < 100){
 
-			int per = 0;
-			per = UnityEngine.Random.Range(0,100);
+			int per = UnityEngine.Random.Range(0,100);
 
 			if(per < DataManager.Instance.AD_RECTANGLE){
 				AD_STATE = 0;
@@ -129,9 +128,7 @@ public class AdManager : Singleton<AdManager>
 	/// </summary>
 	private int getWallState()
 	{
-		int AD_STATE = 1;
-
-		return AD_STATE;
+		return 1;
 	}
 
 	public bool isAdDebug()
@@ -361,13 +358,13 @@ public class AdManager : Singleton<AdManager>
 	{
 		// Shows an interstitial on every third launch: the stored count rises 1, 2, then hits 3,
 		// and resets to 0.
-		int bootStella = DataManager.Instance.BOOT_INTERSTITIAL_COUNT + 1;
+		int bootCount = DataManager.Instance.BOOT_INTERSTITIAL_COUNT + 1;
 
-		if(bootStella >= 3){
-			bootStella = 0;
+		if(bootCount >= 3){
+			bootCount = 0;
 			InterstitialOpen();
 		}
-		DataManager.Instance.setBOOT_INTERSTITIAL_COUNT(bootStella);
+		DataManager.Instance.setBOOT_INTERSTITIAL_COUNT(bootCount);
 	}
 
 	//タイトルに戻るボタン押下広告

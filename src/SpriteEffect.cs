@@ -163,8 +163,7 @@ public class SpriteEffect : MonoBehaviour {
     IEnumerator FadeOut()
     {
         bool isFadeOutTimer = true;
-        float colorAlpha = spr.color.a;
-        float alpha = colorAlpha;
+        float alpha = spr.color.a;
 
         float timer = 0;
         while (isFadeOutTimer) {

@@ -197,7 +197,6 @@ public class adfurikunManager : Singleton<adfurikunManager> {
     /// height computed below is only logged.
     /// </summary>
     private int getRectanglePositionY(){
-        int posX = 0;
         float aDens = Singleton<GameBase>.Instance.getAndroidDensity();
 
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"AD:" + aDens);
@@ -212,8 +211,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
 
         // Integer division comes first, so heights under 10 give -1.
         iconPosY = (int)(((scSizeY / 10 * 1)) - 1);
-        posX = iconPosY;
-        return posX;
+        return iconPosY;
     }
     
     
@@ -221,10 +219,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
     /// The centre rectangle is placed at y 0.
     /// </summary>
     private int getCenterRectanglePositionY(){
-        int posX = 0;
-        
-        posX = 0;
-        return posX;
+        return 0;
     }
 
     
@@ -273,7 +268,6 @@ public class adfurikunManager : Singleton<adfurikunManager> {
 	/// 1920, density 3: 1344 - 112.75 - 1 gives 1230.
 	/// </summary>
 	private int getIconPositionY(){
-        int posX = 0;
         int scSizeY = 0;
         float rectAngleSize = 0;
         int iconY = 0;
@@ -292,8 +286,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
         // 画面位置合わせ
         iconY = (int)(((scSizeY/10 * 7) - (rectAngleSize / 2)) - 1);
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"iconY:" + iconY);
-        posX = iconY;
-        return posX;
+        return iconY;
     }
     
     
@@ -302,7 +295,6 @@ public class adfurikunManager : Singleton<adfurikunManager> {
     /// gives 1518.
     /// </summary>
     private int  getBottomIconPositionY(){
-        int posX = 0;
         int scSizeY = 0;
         float rectAngleSize = 0;
         int iconY = 0;
@@ -321,8 +313,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
         // 画面位置合わせ
         iconY = (int)((scSizeY / 10 *8.5f) - (rectAngleSize / 2) - 1);
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW,"iconY:" + iconY);
-        posX = iconY;
-        return posX;
+        return iconY;
     }
     
     /// <summary>
