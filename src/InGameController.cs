@@ -115,7 +115,7 @@ public class InGameController : MonoBehaviour
 		Singleton<SoundManager>.Instance.StopAllBGM ();
 
 		Destroy (efRoot);
-		efRoot = Instantiate(efRootObj) as GameObject;
+		efRoot = Instantiate(efRootObj);
 		efRoot.transform.parent = transform;
 		setGrids();
 		GameStart();
@@ -347,7 +347,7 @@ public class InGameController : MonoBehaviour
 
 				gridIndex++;
 				if(checkGridIndex(gridIndex)){
-					gObj[objIndex] = Instantiate (GridObj) as GameObject;
+					gObj[objIndex] = Instantiate (GridObj);
 					gRectT[objIndex] = gObj[objIndex].GetComponentInChildren<RectTransform>();
 					gRectT[objIndex].transform.SetParent(GridRoot[2].transform);
 
@@ -375,7 +375,7 @@ public class InGameController : MonoBehaviour
 			// ids, so they must stay between 1 and the point count. An entry that fails to parse
 			// stays 0 and points at the empty slot.
 			Vector3 gridPosParent = gRectT[Routing[i]].anchoredPosition3D;
-			DarkLines [i] = Instantiate (DrakLineObj) as GameObject;
+			DarkLines [i] = Instantiate (DrakLineObj);
 			DarkLines[i].transform.SetParent(GridRoot[0].transform);
 			RectTransform lineRectT = DarkLines[i].GetComponentInChildren<RectTransform>();
 			lineRectT.anchoredPosition3D = new Vector3 (gridPosParent.x, gridPosParent.y, 0f);
@@ -428,7 +428,7 @@ public class InGameController : MonoBehaviour
 
 	private void ptEffectCreate (Vector3 _pos)
 	{
-		GameObject efPtObj = Instantiate (efTouch) as GameObject;
+		GameObject efPtObj = Instantiate (efTouch);
 		efPtObj.transform.SetParent (efRoot.transform);
 		efPtObj.transform.localScale = Vector3.one;
 		efPtObj.transform.position = _pos;
@@ -465,7 +465,7 @@ public class InGameController : MonoBehaviour
 							hitGridObj = i;
 							actionRoots[actionCount] = hitGridObj;
 							gObj[hitGridObj].GetComponentInChildren<Image>().sprite = ActiveGridSprite;
-							LightLines[actionCount] = Instantiate (LightLineObj) as GameObject;
+							LightLines[actionCount] = Instantiate (LightLineObj);
 
 							LightLines[actionCount].transform.SetParent(GridRoot[1].transform);
 							LightLines[actionCount].name = "Fclick_LLine_" + hitGridObj;
@@ -481,7 +481,7 @@ public class InGameController : MonoBehaviour
 								hitGridObj = i;
 								gObj[hitGridObj].GetComponentInChildren<Image>().sprite = ActiveGridSprite;
 								actionRoots[actionCount] = hitGridObj;
-								LightLines[actionCount] = Instantiate (LightLineObj) as GameObject;
+								LightLines[actionCount] = Instantiate (LightLineObj);
 
 								LightLines[actionCount].transform.SetParent(GridRoot[1].transform);
 								LightLines[actionCount].name = "Cclick_LLine_" + hitGridObj;
@@ -593,7 +593,7 @@ public class InGameController : MonoBehaviour
 							gObj[overGrid].GetComponentInChildren<Image>().sprite = ActiveGridSprite;
 							DrawLightLine(gRectT[hitGridObj],new Vector2(gRectT[overGrid].anchoredPosition3D.x,gRectT[overGrid].anchoredPosition3D.y));
 							actionRoots[actionCount] = overGrid;
-							LightLines[actionCount] = Instantiate (LightLineObj) as GameObject;
+							LightLines[actionCount] = Instantiate (LightLineObj);
 							LightLines[actionCount].transform.SetParent(GridRoot[1].transform);
 							LightLines[actionCount].name = "drag-LLine_" + overGrid;
 							rectT1 = LightLines[actionCount].GetComponentInChildren<RectTransform>();

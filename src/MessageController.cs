@@ -165,7 +165,7 @@ public class MessageController : MonoBehaviour
             string formatted_time = new System.DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc).AddSeconds(message.delivered_at).ToLocalTime().ToString("yyyy/M/d H:mm:ss");
             bool   read      = message.read == 1;
 
-            var item = Instantiate(MessageListNodePrefab) as RectTransform;
+            var item = Instantiate(MessageListNodePrefab);
 
             item.GetComponentInChildren<Button>().onClick.AddListener(() => {
                 this.OpenViewForDetail(messageId);

@@ -128,7 +128,7 @@ public class SelectManager : Singleton<SelectManager> {
     TitleBack.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0,-(btHeight * (yLimit+1) - 10f),0);
 
     //キャンバスをしかるべきPRefから生成し、親となるキャンバス下に配置	
-    buttonsCanvas = Instantiate(stageSelectButtonCanvas) as GameObject;
+    buttonsCanvas = Instantiate(stageSelectButtonCanvas);
     buttonsCanvas.transform.parent = canvasTrans.transform;
 
 		SSBCanvas ssbCanvas = buttonsCanvas.GetComponent<SSBCanvas>();
@@ -146,7 +146,7 @@ public class SelectManager : Singleton<SelectManager> {
           PagerPageLimit++;
         }
       } else {
-				buttonsObjs[count] = Instantiate(btobj) as GameObject;
+				buttonsObjs[count] = Instantiate(btobj);
 
 				buttonsObjs[count].transform.SetParent(ssbCanvas.getBaseCanvasObj().transform);
 

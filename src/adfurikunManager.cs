@@ -210,7 +210,7 @@ public class adfurikunManager : Singleton<adfurikunManager> {
         int iconPosY = 0;
 
         // Integer division comes first, so heights under 10 give -1.
-        iconPosY = (int)(((scSizeY / 10 * 1)) - 1);
+        iconPosY = (scSizeY / 10 * 1) - 1;
         return iconPosY;
     }
     
