@@ -9,9 +9,7 @@ public class CameraManager : Singleton<CameraManager>
 	{
 		// Enum order must match the order of setCameras in the inspector, or the wrong camera is
 		// returned.
-		int camInt = (int)_camName;
-		Camera cam = setCameras[camInt];
-		return cam;
+		return setCameras[(int)_camName];
 	}
 
 	public enum setCameraNames

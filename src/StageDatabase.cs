@@ -43,9 +43,7 @@ public class StageDatabase
     public StageConfig GetConfig(string id)
     {
         // An unknown id gives default(StageConfig) with all fields null, not Invalid.
-        StageConfig config = _configs.Find((c)=>c.ID == id);
-
-        return config;
+        return _configs.Find((c)=>c.ID == id);
     }
     public List<StageConfig> GetAllConfigs()
     {

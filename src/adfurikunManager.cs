@@ -207,11 +207,8 @@ public class adfurikunManager : Singleton<adfurikunManager> {
         Singleton<DebugLogManager>.Instance.setdebugText(DebugLogManager.SCREEN_TYPES.AD_WEBVIEW, "rectAngleSize:" + rectAngleSize);
 
         // 画面位置合わせ
-        int iconPosY = 0;
-
         // Integer division comes first, so heights under 10 give -1.
-        iconPosY = (scSizeY / 10 * 1) - 1;
-        return iconPosY;
+        return (scSizeY / 10 * 1) - 1;
     }
     
     
